@@ -894,10 +894,7 @@ public class ChallengesManager : MonoBehaviour
                 challengePopup.SetActive(true);
                 ChallengePopup_Animation.Play("ChallengePopupOpen_Animation");
 
-                // This sets the same tenOrMoreBlockBreak counter as challenge 1. The "30 or more"
-                // threshold is not set anywhere in this method, so it must come from
-                // currentChallenge elsewhere.
-                GC.tenOrMoreBlockBreak = 3;
+                GC.thirtyOrMoreBlockBreak = 3;
                 titalChallenge.text = "Challenge 22";
                 ChallengeInstructions.text = "Break 3 blocks \nof 30 or more";
                 startChallengeTxt.text = "Break 3 blocks \nof 30 or more";

@@ -1821,6 +1821,7 @@ public class GameController : MonoBehaviour
         challengeTxt.text = totalDestroyBlock + " / 15";
         if (totalDestroyBlock >= 15)
         {
+            isChallengeComp = true;
             StartCoroutine(ChallengeCompleteCoroutine());
         }
     }
@@ -1922,6 +1923,7 @@ public class GameController : MonoBehaviour
         challengeTxt.text = totalDestroyBlock + " / 30";
         if (totalDestroyBlock >= 30)
         {
+            isChallengeComp = true;
             StartCoroutine(ChallengeCompleteCoroutine());
         }
     }
@@ -1969,6 +1971,7 @@ public class GameController : MonoBehaviour
 
         if (thirtyOrMoreBlockBreak == 0)
         {
+            isChallengeComp = true;
             StartCoroutine(ChallengeCompleteCoroutine());
         }
     }
@@ -2023,6 +2026,7 @@ public class GameController : MonoBehaviour
         challengeTxt.text = totalDestroyBlock + " / 45";
         if (totalDestroyBlock >= 45)
         {
+            isChallengeComp = true;
             StartCoroutine(ChallengeCompleteCoroutine());
         }
     }

@@ -17,7 +17,7 @@ public class MoreGames : MonoBehaviour
     public Transform container;//content
     public Button btnShowMore;
     public GameObject panelMoreGames;
-    string url = "http://203.0.113.10:4005/";
+    public string url = "http://203.0.113.10:4005/";
 
     private void Start()
     {
