@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using BestHTTP;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,21 +8,13 @@ using UnityEngine.UI;
 /// </summary>
 public class Utility : Singleton<Utility>
 {
-    private readonly Dictionary<string, Sprite> downloaded = new Dictionary<string, Sprite>();
-
     #region Download Image
     /// <summary>
-    /// Downloads the image at url and puts it on image as a sprite. With useCache, an image already
-    /// downloaded from the same url is reused. A failed download leaves the image as it was.
+    /// Downloads the image at url and puts it on image as a sprite. A failed download leaves the
+    /// image as it was. The callers give no use for the third argument (MoreGames passes false).
     /// </summary>
-    public void DownloadImage(string url, Image image, bool useCache)
+    public void DownloadImage(string url, Image image, bool option)
     {
-        if (useCache && downloaded.TryGetValue(url, out Sprite cached))
-        {
-            image.sprite = cached;
-            return;
-        }
-
         new HTTPRequest(new Uri(url), (request, response) =>
         {
             Texture2D texture = new Texture2D(2, 2);
@@ -33,7 +24,6 @@ public class Utility : Singleton<Utility>
                 return;
             }
             Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-            downloaded[url] = sprite;
             // The tile may have been destroyed while the image was downloading.
             if (image != null)
                 image.sprite = sprite;
