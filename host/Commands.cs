@@ -78,9 +78,25 @@ public static class Commands
                 (g.name.StartsWith("panel", StringComparison.OrdinalIgnoreCase) || g.name.EndsWith("Popup") || g.name.EndsWith("Panel"))))
             .Select(g => g.name);
         s.AppendLine("panels: " + string.Join(", ", panels));
-        foreach (var t in Engine.AllObjects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Text>()).Where(t => t != null && t.enabled && t.text != ""))
-            s.AppendLine($"  {t.transform.parent?.name}/{t.name}: {t.text.Replace("\n", " / ")}");
+        var menu = UnityEngine.Object.FindObjectOfType<ManuPanelScript>();
+        var badges = new[] { ("shop", menu.shopBtn), ("trophy", menu.trophyInfromIcon), ("skin", menu.skinInformIcon) }.Where(b => Seen(b.Item2));
+        if (badges.Any()) s.AppendLine("badges: " + string.Join(", ", badges.Select(b => b.Item1)));
+        foreach (var g in Engine.AllObjects().Where(Seen))
+        {
+            string text = g.GetComponent<Text>() is Text t && t.enabled ? t.text : g.GetComponent<InputField>() is InputField f ? "[" + f.text + "]" : "";
+            if (text != "") s.AppendLine($"  {g.transform.parent?.name}/{g.name}: {text.Replace("\n", " / ")}");
+            if (g.GetComponent<GameInfoPrefabScript>() is GameInfoPrefabScript tile)
+                s.AppendLine($"  game tile: {tile.name}, logo {(tile.gameIconImg.sprite ? tile.gameIconImg.sprite.texture.width + "x" + tile.gameIconImg.sprite.texture.height : "not loaded")}");
+        }
         return s.ToString();
+    }
+
+    /// <summary>What a player can see: active, and not in a hidden canvas group.</summary>
+    static bool Seen(GameObject g)
+    {
+        for (var t = g.transform; t != null; t = t.parent)
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup cg && cg.alpha == 0) return false;
+        return g.activeInHierarchy;
     }
 
     static string Label(GameObject g)

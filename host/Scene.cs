@@ -43,6 +43,9 @@ public static class Scene
         ai.SnakeParticle = rivalParticle.GetComponent<ParticleSystem>();
         ai.speed = 3f;
         ai.rotationSpeed = 50f;
+        // The body follow of skins 3 and 12, which keep these Inspector values.
+        ai.LerpTimeX = 0.2f;
+        ai.LerpTimeY = 0.15f;
         ai.timeBetweenNewPos = 2f;
         ai.AIsnakeFace = Sprites("rivalFace", SkinCount);
         ai.AIsnakeBody = Sprites("rivalBody", SkinCount);
@@ -54,15 +57,24 @@ public static class Scene
         new GameObject("Amount", typeof(TextMesh)).transform.SetParent(food.transform);
         GameObject[] powers = new[] { ("MagnetPower", "Magnet"), ("SpeedPower", "PowerBall"), ("BombPower", "Bumb"), ("WallBreakerPower", "WallBreker") }
             .Select(p => Engine.Prefab(() => Pickup(p.Item1, p.Item2, typeof(PowerBehavior)))).ToArray();
+        // A power used from its button flies to the head, whose hit box removes it on touch (a trigger).
         Func<string, GameObject> achieve = n => Engine.Prefab(() =>
-            new GameObject(n, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(PowerAchieve)));
+        {
+            var g = new GameObject(n, typeof(SpriteRenderer), typeof(TrailRenderer), typeof(CircleCollider2D), typeof(PowerAchieve));
+            g.GetComponent<CircleCollider2D>().isTrigger = true;
+            return g;
+        });
         GameObject tile = Engine.Prefab(() => new GameObject("GameTile", typeof(RectTransform), typeof(Image), typeof(Button), typeof(GameInfoPrefabScript)));
 
         // Camera, the snake and the spawners.
         // First-run defaults (GameManager) are seeded before the other scripts start, and the
         // game controller updates before the snake.
         new GameObject("SoundManager", typeof(SoundManager));
-        new GameObject("GameManager", typeof(GameManager));
+        var gm = new GameObject("GameManager", typeof(GameManager)).GetComponent<GameManager>();
+        // Each toggle has one knob, whose animation has the on and off clips.
+        gm.soundOnAnimation = gm.soundOffAnimation = (Animation)Make(typeof(Animation), "soundKnob", gm.transform);
+        gm.MusicOnAnimation = gm.MusicOffAnimation = (Animation)Make(typeof(Animation), "musicKnob", gm.transform);
+        gm.vibrationOnAnimation = gm.vibrationOffAnimation = (Animation)Make(typeof(Animation), "vibrationKnob", gm.transform);
         var gc = new GameObject("GameController", typeof(GameController)) { tag = "GameController" }.GetComponent<GameController>();
         var player = new GameObject("Player", typeof(Rigidbody2D), typeof(PlayerController));
         var cam = new GameObject("Main Camera", typeof(Camera), typeof(CameraController)) { tag = "MainCamera" };
@@ -72,6 +84,8 @@ public static class Scene
         sm.initialAmount = 4;
         sm.FacePrefab = snakePart;
         sm.rotationSpeed = 50f;
+        sm.LerpTimeX = 0.2f;
+        sm.LerpTimeY = 0.15f;
         sm.PartsAmountTextMesh = new GameObject("PartsAmount", typeof(TextMesh)).GetComponent<TextMesh>();
         sm.SnakeEnemyBodyHitParticle = new GameObject("EatParticle", typeof(ParticleSystem), typeof(ParticleSystemRenderer)).GetComponent<ParticleSystem>();
         gc.magnetPrefab = achieve("MagnetAchieve");
@@ -134,6 +148,17 @@ public static class Scene
         var tutorial = gc.Panel_Tutorial.GetComponent<Tutorial>();
         tutorial.totalCoinText = Child<Text>("totalCoinText", tutorial.transform).transform;
 
+        // The shop's labels are the store panel's own: one coin label, one count per power.
+        var store = gc.panel_Store.GetComponent<StoreScript>();
+        foreach (var (shopLabel, storeLabel) in new[] { ("totalCoinText", "totalCoinTxt"), ("totalMagnetTxt", "totalMagnetText"),
+                     ("totalStarPowerTxt", "totalStarPowerText"), ("totalPowerBallTxt", "totalPowerBallText"), ("totalBumbTxt", "totalBumbText"),
+                     ("totalWallBreker", "totalWallBrekerText"), ("totalTrioTxt", "totalTrioText") })
+        {
+            var label = Child<Text>(storeLabel, store.transform);
+            typeof(StoreScript).GetField(storeLabel).SetValue(store, label);
+            typeof(ShopManager).GetField(shopLabel).SetValue(store.GetComponent<ShopManager>(), label);
+        }
+
         // Every other Inspector field: a child object of the field's type, the scene's script of
         // that type, or blank art.
         foreach (var g in Engine.AllObjects().ToList())
@@ -142,7 +167,6 @@ public static class Scene
         foreach (var name in new[] { "OffAnimation", "OnAnimation" })
         {
             // The toggle knobs: off rests at y 5, on at y 20.
-            var gm = UnityEngine.Object.FindObjectOfType<GameManager>();
             foreach (var a in new[] { gm.soundOnAnimation, gm.soundOffAnimation, gm.MusicOnAnimation, gm.MusicOffAnimation, gm.vibrationOnAnimation, gm.vibrationOffAnimation })
                 a.GetClip(name).endAnchoredPosition = new Vector2(0, name == "OnAnimation" ? 20 : 5);
         }
@@ -150,6 +174,26 @@ public static class Scene
         foreach (var g in new[] { gc.giftAvailable, gc.magnetObj, gc.twoxSpeedObj, gc.bumbObj, gc.wallBrekerObj }) g.AddComponent<Animation>();
         gc.userNameInputField.AddComponent<InputField>();
         gc.userNameInputField.SetActive(false);
+        // The name field is on the menu; the pause and quit dialogs lie on the canvas.
+        gc.userNameInputField.transform.SetParent(menu.transform, false);
+        foreach (var p in new[] { gc.panel_Pause, gc.panel_Quit }) p.transform.SetParent(canvas, false);
+        // The game-over panel (with the one-more-life offer), the countdown and the message popup
+        // lie on the canvas, their texts and buttons inside them.
+        foreach (var p in new[] { gc.panel_GameOver, gc.panel_OneMoreLifeCounter, gc.messagePopup }) p.transform.SetParent(canvas, false);
+        foreach (var t in new Component[] { gc.gameover_Score, gc.gameover_HighScore, gc.oneMoreLifeTimerText, gc.oneMoreLifeVideoBtn.transform, gc.oneMoreLifeText.transform, gc.oneMoreLifeBackButton.transform })
+            t.transform.SetParent(gc.panel_GameOver.transform, false);
+        gc.countDownText.transform.SetParent(gc.panel_OneMoreLifeCounter.transform, false);
+        // The store's set buttons of skins 10-17 start hidden; ExistThemeCheck shows those bought.
+        foreach (var b in gc.panel_Store.GetComponent<StoreScript>().SkinSetButton) b.SetActive(false);
+
+        // The challenge popup, start, completed and over panels lie on the canvas, their texts inside
+        // them; the goal's progress is on the challenge game panel; a challenge's stars show once won.
+        var challenges = UnityEngine.Object.FindObjectOfType<ChallengesManager>();
+        foreach (var p in new[] { challenges.challengePopup, gc.panel_StartChallenge, gc.panel_ChallengeCompleted, gc.panel_ChallengeOver }) p.transform.SetParent(canvas, false);
+        foreach (var t in new[] { challenges.titalChallenge, challenges.ChallengeInstructions }) t.transform.SetParent(challenges.challengePopup.transform, false);
+        challenges.startChallengeTxt.transform.SetParent(gc.panel_StartChallenge.transform, false);
+        gc.challengeTxt.transform.SetParent(gc.panel_ChallengeGamePanel.transform, false);
+        foreach (var star in gc.panel_Challenges.GetComponent<Challenge>().ChallengesStar.SelectMany(s => s.Star)) star.enabled = false;
 
         Engine.EndLoading();
     }

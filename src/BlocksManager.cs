@@ -226,6 +226,16 @@ public class BlocksManager : MonoBehaviour
         int weakLane = Random.Range(0, 5);
         int bigLane = bigLife > 0 ? (weakLane + Random.Range(1, 5)) % 5 : -1;
 
+        // Single blocks placed ahead just before this row would stand in or against it.
+        foreach (GameObject simpleBox in GameObject.FindGameObjectsWithTag("SimpleBox"))
+        {
+            if (Mathf.Abs(simpleBox.transform.position.y - positionY) < laneWidth)
+            {
+                SimpleBoxPositions.Remove(simpleBox.transform.position);
+                Destroy(simpleBox);
+            }
+        }
+
         boxStoreTemp.Clear();
         for (int lane = 0; lane < 5; lane++)
         {

@@ -36,7 +36,9 @@ public class FoodManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (GameController.gameState == GameController.GameState.GAME && !GC.isPause)
+        // A challenge already won or lost gets no more food while its panel shows: food left then
+        // would wait ahead for the next challenge.
+        if (GameController.gameState == GameController.GameState.GAME && !GC.isPause && !(GC.isChallenge && (GC.isChallengeComp || GC.isChallengeFailed)))
         {
             if (thisTime < timeBetweenFoodSpawn)
             {

@@ -37,8 +37,10 @@ public class FortuneWheelManager : MonoBehaviour
 
     void OnEnable()
     {
-        // Each opening of the panel offers one spin; the 2x button waits for its prize.
+        // Each opening of the panel offers one spin; the 2x button waits for its prize. A spin cut
+        // short by closing the panel (its coroutine stopped) granted nothing and no longer runs.
         canSpin = true;
+        isSpinning = false;
         win2xRewardBtn.interactable = false;
     }
 

@@ -141,7 +141,9 @@ namespace UnityEngine
             lock (mainThread) { queued = mainThread.ToArray(); mainThread.Clear(); }
             foreach (var a in queued) { try { a(); } catch (Exception e) { LogError(e); } }
 
-            foreach (var mb in Live().Where(m => !m.started)) { mb.started = true; Send(mb, "Start"); }
+            // Scripts of objects made by a Start (a rival's head) start too before the physics step.
+            for (var fresh = Live().Where(m => !m.started).ToList(); fresh.Count > 0; fresh = Live().Where(m => !m.started).ToList())
+                foreach (var mb in fresh) { mb.started = true; Send(mb, "Start"); }
             foreach (var mb in Live().Where(m => m.started)) Send(mb, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in Live().Where(m => m.started)) Send(mb, "Update");
