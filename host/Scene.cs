@@ -32,7 +32,10 @@ public static class Scene
         Engine.BeginLoading();
 
         // Prefabs: objects outside the scene, cloned by the scripts.
-        GameObject snakePart = Engine.Prefab(() => Part("SnakePart", "Snake", typeof(HitBoxBehavior)));
+        GameObject snakePart = Engine.Prefab(() => Part("SnakePart", "Snake", typeof(HitBoxBehavior), typeof(SnakeBody)));
+        // SnakeBody, the parts' earlier follower, stays switched off: SnakeMovement.Move makes the
+        // body follow, and an index taken at Start goes out of range once the snake shrinks.
+        snakePart.GetComponent<SnakeBody>().enabled = false;
         GameObject rivalPart = Engine.Prefab(() => Part("RivalPart", "AISnake", typeof(HitBoxBehaviorAI)));
         GameObject rivalText = Engine.Prefab(() => new GameObject("RivalName", typeof(TextMesh)));
         GameObject rivalParticle = Engine.Prefab(() => new GameObject("RivalParticle", typeof(ParticleSystem)) { tag = "EnemyParticle" });
@@ -199,9 +202,9 @@ public static class Scene
     }
 
     #region Builders
-    static GameObject Part(string name, string tag, Type hitBox)
+    static GameObject Part(string name, string tag, params Type[] scripts)
     {
-        var g = new GameObject(name, typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D), hitBox) { tag = tag };
+        var g = new GameObject(name, new[] { typeof(SpriteRenderer), typeof(CircleCollider2D), typeof(Rigidbody2D) }.Concat(scripts).ToArray()) { tag = tag };
         g.GetComponent<CircleCollider2D>().radius = 0.25f;
         var body = g.GetComponent<Rigidbody2D>();
         body.mass = 0.1f;
