@@ -167,11 +167,11 @@ public static class Scene
         foreach (var g in Engine.AllObjects().ToList())
             foreach (var c in g.GetComponentsInChildren<MonoBehaviour>().Where(c => c.gameObject == g))
                 Wire(c);
-        foreach (var name in new[] { "OffAnimation", "OnAnimation" })
+        // The toggle knobs: off rests at y 5, on at y 20.
+        foreach (var knob in new[] { gm.soundOnAnimation, gm.MusicOnAnimation, gm.vibrationOnAnimation })
         {
-            // The toggle knobs: off rests at y 5, on at y 20.
-            foreach (var a in new[] { gm.soundOnAnimation, gm.soundOffAnimation, gm.MusicOnAnimation, gm.MusicOffAnimation, gm.vibrationOnAnimation, gm.vibrationOffAnimation })
-                a.GetClip(name).endAnchoredPosition = new Vector2(0, name == "OnAnimation" ? 20 : 5);
+            knob.GetClip("OffAnimation").endAnchoredPosition = new Vector2(0, 5);
+            knob.GetClip("OnAnimation").endAnchoredPosition = new Vector2(0, 20);
         }
         UnityEngine.Object.FindObjectOfType<SoundManager>().backGroundAudio.loop = true;
         foreach (var g in new[] { gc.giftAvailable, gc.magnetObj, gc.twoxSpeedObj, gc.bumbObj, gc.wallBrekerObj }) g.AddComponent<Animation>();
