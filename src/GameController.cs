@@ -873,6 +873,13 @@ public class GameController : MonoBehaviour
                         Challenge_14_Failed();
                     }
                     break;
+                case 18:
+                    if (!isChallengeComp && !isChallengeFailed)
+                    {
+                        isChallengeFailed = true;
+                        Challenge_18_Failed();
+                    }
+                    break;
                 case 19:
                     if (!isChallengeComp && !isChallengeFailed)
                     {

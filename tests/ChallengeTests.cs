@@ -276,12 +276,15 @@ public class ChallengeTests : GameTest
         }
         AssertCompleted(1);
 
-        Start(9);
-        Steer(Weakest, () => Blocks.Any(b => b.CompareTag("Box")), 5);
-        Play("tap GameController.OnWallBreker", "wait 0.1");
-        Assert.Contains("challengeTxt: 5 / 15", Play("show"));
-        Steer(Biggest, () => Lost, 20);
-        Assert.InRange(GC.totalDestroyBlock, 5, 14);
-        AssertFailedAndContinue(9);
+        foreach (var (n, goal) in new[] { (9, 15), (18, 30) })
+        {
+            Start(n);
+            Steer(Weakest, () => Blocks.Any(b => b.CompareTag("Box")), 5);
+            Play("tap GameController.OnWallBreker", "wait 0.1");
+            Assert.Contains("challengeTxt: 5 / " + goal, Play("show"));
+            Steer(Biggest, () => Lost, 20);
+            Assert.InRange(GC.totalDestroyBlock, 5, goal - 1);
+            AssertFailedAndContinue(n);
+        }
     }
 }
