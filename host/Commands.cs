@@ -21,6 +21,7 @@ public static class Commands
             case "move": Input.Move(Number(w[1]), Screen.height / 2f); break;
             case "release": Input.Release(); break;
             case "key": Input.PressKey(w[1]); break;
+            case "type": Type(string.Join(" ", w.Skip(1))); break;
             case "wait": Engine.Run(Number(w[1])); return "";
             case "show": return Show();
             default: throw new ArgumentException("unknown command '" + w[0] + "'");
@@ -50,6 +51,14 @@ public static class Commands
         catch (TargetInvocationException e) { Engine.LogError(e.InnerException); }
     }
 
+    /// <summary>Types the text into the input field on screen, as a player's typing would.</summary>
+    static void Type(string text)
+    {
+        var field = Engine.AllObjects().Where(Seen).Select(g => g.GetComponent<InputField>()).FirstOrDefault(f => f != null)
+            ?? throw new ArgumentException("no input field on screen");
+        field.text = text;
+    }
+
     /// <summary>The screen as text: state, score, the snake, what lies ahead, panels and texts.</summary>
     public static string Show()
     {
@@ -60,7 +69,7 @@ public static class Commands
                      $"  coins: {PlayerPrefs.GetInt("Coin")}  paused: {gc.isPause}");
         var sm = gc.SM;
         s.AppendLine(sm.BodyParts.Count > 0 && sm.BodyParts[0]
-            ? $"snake: {sm.BodyParts.Count} balls, head at {sm.BodyParts[0].position}"
+            ? $"snake: {sm.BodyParts.Count} balls, head at {sm.BodyParts[0].position}, label {sm.PartsAmountTextMesh?.text.Replace("\n", " ")}"
             : "snake: no balls");
         float headY = sm.BodyParts.Count > 0 && sm.BodyParts[0] ? sm.BodyParts[0].position.y : 0f;
         var ahead = Engine.AllObjects().Where(g => g.activeInHierarchy && g.transform.position.y > headY - 2 && g.transform.position.y < headY + 14)

@@ -76,22 +76,20 @@ public class MenuTests : GameTest
     [Fact]
     public void VersusShowsTheNameFieldAndSavesTheTypedNameOnPlaySoloDoesNot()
     {
-        var field = GC.userNameInputField.GetComponent<InputField>();
         Play("tap GameController.SelectGameType");
         Assert.Equal((GameController.GamePlayType.Versus, GC.versusAndSoloSprite[1]), (GameController.gamePlayType, GC.versusAndSoloImg.sprite));
         Assert.Contains("MENU/userNameInputField: [Guest 1267]", Play("show"));
-        field.text = "Ana";
-        Play("tap GameController.SetGame", "wait 1");
+        Play("type Ana", "tap GameController.SetGame", "wait 1");
         Assert.Equal("Ana", PlayerPrefs.GetString("UserName"));
-        Assert.StartsWith("Ana\n", GC.SM.PartsAmountTextMesh.text);
+        Assert.Contains("label Ana " + GC.SM.BodyParts.Count, Play("show"));
 
         Start();
         Play("tap GameController.SelectGameType");
-        Assert.Equal("Ana", field.text);
-        Play("tap GameController.SelectGameType");
+        Assert.Contains("MENU/userNameInputField: [Ana]", Play("show"));
+        Play("type Bob", "tap GameController.SelectGameType");
         Assert.Equal((GameController.GamePlayType.Solo, GC.versusAndSoloSprite[0]), (GameController.gamePlayType, GC.versusAndSoloImg.sprite));
         Assert.DoesNotContain("userNameInputField", Play("show"));
-        field.text = "Bob";
+        Assert.Throws<ArgumentException>(() => Play("type Cy"));
         Play("tap GameController.SetGame", "wait 1");
         Assert.Equal("Ana", PlayerPrefs.GetString("UserName"));
     }
