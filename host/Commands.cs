@@ -96,6 +96,7 @@ public static class Commands
             if (text != "") s.AppendLine($"  {g.transform.parent?.name}/{g.name}: {text.Replace("\n", " / ")}");
             if (g.GetComponent<GameInfoPrefabScript>() is GameInfoPrefabScript tile)
                 s.AppendLine($"  game tile: {tile.name}, logo {(tile.gameIconImg.sprite ? tile.gameIconImg.sprite.texture.width + "x" + tile.gameIconImg.sprite.texture.height : "not loaded")}");
+            if (g.GetComponent<MoreGames>() is MoreGames more && Seen(more.btnShowMore.gameObject)) s.AppendLine("  show more");
         }
         return s.ToString();
     }

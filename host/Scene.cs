@@ -146,6 +146,7 @@ public static class Scene
         menu.GetComponent<ManuPanelScript>().moreGamePanel = more.panelMoreGames = more.gameObject;
         more.prefab = tile;
         more.url = MoreGamesUrl;
+        (more.btnShowMore = Child<Button>("btnShowMore", more.transform)).gameObject.SetActive(false);
         tile.GetComponent<GameInfoPrefabScript>().gameIconImg = Child<Image>("gameIconImg", tile.transform);
         tile.GetComponent<GameInfoPrefabScript>().gameNameTxt = Child<Text>("gameNameTxt", tile.transform);
         var tutorial = gc.Panel_Tutorial.GetComponent<Tutorial>();

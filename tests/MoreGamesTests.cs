@@ -67,16 +67,22 @@ public class MoreGamesTests : GameTest, IClassFixture<MoreGamesServer>
         Scene.MoreGamesUrl = was;
     }
 
-    [Fact]
-    public void MoreGamesShowsATilePerGameWhoseTapOpensItsAppAndCloses()
+    void CopySample()
     {
         foreach (string f in Directory.GetFiles(Path.Combine(MoreGamesServer.Sample, "assets")).Append(Path.Combine(MoreGamesServer.Sample, "games.json")))
             File.Copy(f, Path.Combine(server.Folder, Path.GetFileName(f)), true);
-        string screen = Play("tap ManuPanelScript.OnMoreGameButton", "wait 0.5", "show");
+    }
+
+    [Fact]
+    public void MoreGamesShowsATilePerGameWhoseTapOpensItsAppAndCloses()
+    {
+        CopySample();
+        Assert.DoesNotContain("show more", Play("tap ManuPanelScript.OnMoreGameButton", "show"));
+        string screen = Play("wait 0.5", "show");
         Assert.Contains("panel_MoreGames", screen);
         Assert.Equal(new[] { "Block Runner", "Color Stack", "Ball Drop" }.Select(n => $"game tile: {n}, logo 16x16"),
             screen.Split('\n').Where(l => l.Contains("game tile: ")).Select(l => l.Trim()));
-        Assert.True(Object.FindObjectOfType<MoreGames>().btnShowMore.gameObject.activeSelf);
+        Assert.Contains("  show more", screen);
         ClearPrinted();
         Play("tap GameInfoPrefabScript.OnAppClick @2");
         Assert.Equal("open url: https://play.google.com/store/apps/details?id=com.example.colorstack", Printed.Trim());
@@ -95,15 +101,23 @@ public class MoreGamesTests : GameTest, IClassFixture<MoreGamesServer>
     }
 
     [Fact]
-    public void WithTheServerStoppedThePanelStaysEmpty()
+    public void WithTheServerStoppedOrNoNetworkThePanelStaysEmpty()
     {
         var probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         string url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
         probe.Stop();
-        StartAt(url);
-        string screen = Play("tap ManuPanelScript.OnMoreGameButton", "wait 1", "show");
-        Assert.Contains("panel_MoreGames", screen);
-        Assert.DoesNotContain("game tile", screen);
+        CopySample();
+        foreach (bool offline in new[] { false, true })
+        {
+            StartAt(offline ? server.Url : url);
+            if (offline) Application.internetReachability = NetworkReachability.NotReachable; // as the host's GAME_OFFLINE=1
+            ClearPrinted();
+            string screen = Play("tap ManuPanelScript.OnMoreGameButton", "wait 1", "show");
+            Assert.Contains("panel_MoreGames", screen);
+            Assert.DoesNotContain("game tile", screen);
+            Assert.DoesNotContain("show more", screen);
+            Assert.Contains(offline ? "api/android failed: no network" : "api/android failed:", Printed);
+        }
     }
 }

@@ -40,6 +40,8 @@ namespace BestHTTP
             string failure = null;
             try
             {
+                if (Application.internetReachability == NetworkReachability.NotReachable)
+                    throw new HttpRequestException("no network");
                 using (HttpResponseMessage message = await client.GetAsync(uri))
                     response = new HTTPResponse(await message.Content.ReadAsByteArrayAsync());
             }
