@@ -199,10 +199,9 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                // Adds 95 parts on top of the 4-part base, giving 4 + 95 = 99. Whether the head
-                // counts toward the "100 balls" in the text depends on how SnakeMovement counts
-                // parts.
-                for (int i = 0; i < 95; i++)
+                // Adds 96 parts on top of the 4-part base, head included, giving the 100 balls of
+                // the text.
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }
@@ -252,7 +251,7 @@ public class ChallengesManager : MonoBehaviour
                 }
 
                 // Same 95-part top-up as challenge 4, so the snake starts at 4 + 95 parts.
-                for (int i = 0; i < 95; i++)
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }
@@ -331,7 +330,7 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                for (int i = 0; i < 95; i++)
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }
@@ -596,7 +595,7 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                for (int i = 0; i < 95; i++)
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }
@@ -739,7 +738,7 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                for (int i = 0; i < 95; i++)
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }
@@ -1033,7 +1032,7 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                for (int i = 0; i < 95; i++)
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }
@@ -1077,12 +1076,11 @@ public class ChallengesManager : MonoBehaviour
                     SM.BodyParts.RemoveRange(145, SM.BodyParts.Count - 145);
                 }
 
-                // Runs only when the count is 0 or 1 after trimming. From 1 part this gives 1 + 3
-                // + 146 = 150 balls. From 0 parts it gives only 149, because this branch adds 3
-                // rather than 4.
-                if (SM.BodyParts.Count <= 1)
+                // Fills the snake up to the base of 4 after trimming. From 1 part this gives 1 + 3
+                // + 146 = 150 balls.
+                if (SM.BodyParts.Count < 4)
                 {
-                    for (int i = 0; i < 3; i++)
+                    for (int i = SM.BodyParts.Count; i < 4; i++)
                     {
                         SM.Invoke("AddBodyPart", 0.1f);
                     }
@@ -1170,7 +1168,7 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                for (int i = 0; i < 95; i++)
+                for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
                 }

@@ -62,6 +62,7 @@ public class GPGSManager : MonoBehaviour {
                 LeaderboardCollection.Public,
                 LeaderboardTimeSpan.AllTime, (data) =>
                 {
+                    if (data.PlayerScore == null) return;
                     MonoBehaviour.print(data.PlayerScore.value);
                     GameController.BESTSCORESOLO = (int)data.PlayerScore.value;
                 });
@@ -77,6 +78,7 @@ public class GPGSManager : MonoBehaviour {
                 LeaderboardCollection.Public,
                 LeaderboardTimeSpan.AllTime, (data) =>
                 {
+                    if (data.PlayerScore == null) return;
                     MonoBehaviour.print(data.PlayerScore.value);
                     GameController.BESTSCOREVERSUS = (int)data.PlayerScore.value;
                 });

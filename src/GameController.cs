@@ -1023,8 +1023,8 @@ public class GameController : MonoBehaviour
         if (countdown == 0)
         {
             CancelInvoke("Counter");
-            // countdown is reset to 3, not 4, before its next use.
-            countdown = 3;
+            // countdown is reset to 4 before its next use.
+            countdown = 4;
             countDownText.text = "Go";
             Invoke("GoInvoke", 0.5f);
         }
@@ -1112,7 +1112,7 @@ public class GameController : MonoBehaviour
         SoundManager.Inst.MagnetCollectAudio();
         magnetFillValue = 1f;
         magnetFillBar.fillAmount = magnetFillValue;
-        StartCoroutine(IsMagnetCoroutine());
+        StartCoroutine("IsMagnetCoroutine");
     }
 
     /// <summary>
@@ -1143,6 +1143,7 @@ public class GameController : MonoBehaviour
     {
         StopCoroutine("TwoXSpeedCoroutine");
         is2xSpeed = true;
+        TwoXSeedtFillValue = 1f;
         StartCoroutine("TwoXSpeedCoroutine");
         SM.On2XSpeed();
     }
@@ -1217,7 +1218,7 @@ public class GameController : MonoBehaviour
     {
         print("OnBumb");
         SoundManager.Inst.PlayButtonAudio();
-        bumbObj.GetComponent<Animation>();
+        bumbObj.GetComponent<Animation>().Play();
 
         if (!isBumb && PlayerPrefs.GetInt("Bumb") > 0)
         {
@@ -1275,7 +1276,7 @@ public class GameController : MonoBehaviour
     public void OnWallBreker()
     {
         SoundManager.Inst.PlayButtonAudio();
-        wallBrekerObj.GetComponent<Animation>();
+        wallBrekerObj.GetComponent<Animation>().Play();
 
         if (!isWallBreker && PlayerPrefs.GetInt("WallBreker") > 0)
         {

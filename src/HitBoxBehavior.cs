@@ -466,8 +466,9 @@ public class HitBoxBehavior : MonoBehaviour
                         }
                         break;
                     case 3:
-                        // Unlike the Box branch, the score-20 goal here does not check the
-                        // completed or failed flags.
+                        // Like the Box branch, the score-20 goal counts only while the challenge
+                        // is neither completed nor failed.
+                        if (GC.isChallengeComp || GC.isChallengeFailed) break;
                         GC.challengeTxt.text = GameController.SCORE + "/" + 20.ToString();
                         {
                             if (GameController.SCORE >= 20)

@@ -91,10 +91,10 @@ public class PowerManager : MonoBehaviour
         #region Check the food frequency calculations
         int frequency;
 
-        // With appearanceFrequency below 100, the roll takes one of (100 - appearanceFrequency)
+        // With appearanceFrequency below 99, the roll takes one of (100 - appearanceFrequency)
         // values and spawns only when it lands on 1. For example, 80 gives 1 chance in 20. At 99
-        // the range is just {0}, so nothing spawns; at 100 or above, every tick spawns.
-        if (appearanceFrequency < 100)
+        // or above, every tick spawns.
+        if (appearanceFrequency < 99)
         {
             frequency = UnityEngine.Random.Range(0, 100 - appearanceFrequency);
         }

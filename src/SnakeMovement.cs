@@ -39,6 +39,9 @@ public class SnakeMovement : MonoBehaviour
     /// </summary>
     public float LerpTimeY;
 
+    // The Inspector values of LerpTimeX and LerpTimeY, which skins 3 and 12 keep.
+    float startLerpTimeX, startLerpTimeY;
+
     /// <summary>
     /// The Mindistance.
     /// </summary>
@@ -151,6 +154,8 @@ public class SnakeMovement : MonoBehaviour
 		// These follow settings depend on the skin, since part sizes differ. Skins 3 and 12 leave
 		// LerpTimeX and LerpTimeY at their Inspector values. Any skin number outside 0 to 17 keeps
 		// every Inspector value and only logs a message.
+		startLerpTimeX = LerpTimeX;
+		startLerpTimeY = LerpTimeY;
 		switch (PlayerPrefs.GetInt("Skin")) {
 		case 0:
 			mindistance = 0.1f;
@@ -597,7 +602,8 @@ public class SnakeMovement : MonoBehaviour
 
     public void FastMove()
     {
-        StartCoroutine(PlayerFastCoroutine());
+        StopCoroutine("PlayerFastCoroutine");
+        StartCoroutine("PlayerFastCoroutine");
     }
 
     //  X2 speed
@@ -722,12 +728,13 @@ public class SnakeMovement : MonoBehaviour
 			break;
 		}
 
-        // Boosts started one after another each run their own timer, so the first one to end drops
-        // speed back to 3 even while a later boost is still running.
+        // A later boost stops this one and starts its own timer.
         yield return new WaitForSeconds(5f);
 
         speed = 3;
         GC.is2xSpeed = false;
+		LerpTimeX = startLerpTimeX;
+		LerpTimeY = startLerpTimeY;
 
 		switch (PlayerPrefs.GetInt("Skin")) {
 		case 0:
@@ -841,8 +848,7 @@ public class SnakeMovement : MonoBehaviour
     }
     public void On2XSpeed()
     {
-        // This stops coroutines by their string name. Coroutines started with
-        // StartCoroutine(IEnumerator), as FastMove does, are not stopped this way.
+        // This stops the timed boost that FastMove started by its string name.
         StopCoroutine("PlayerFastCoroutine");
         speed = 5;
 		switch (PlayerPrefs.GetInt("Skin")) {
@@ -966,6 +972,8 @@ public class SnakeMovement : MonoBehaviour
     public void Off2xSpeed()
     {
         speed = 3;
+		LerpTimeX = startLerpTimeX;
+		LerpTimeY = startLerpTimeY;
 		switch (PlayerPrefs.GetInt("Skin")) {
 		case 0:
 			mindistance = 0.1f;

@@ -247,7 +247,8 @@ public class SnakeMovementAI : MonoBehaviour
 				if ((int)BodyParts[0].transform.position.y + 20 < whereSnakeOnly)
 				{
 					// Destroying this object also removes every part, because AddBodyPart parents
-					// them here.
+					// them here. The particle clone is not parented, so it goes on its own.
+					Destroy(SnakeParticle.gameObject);
 					Destroy(gameObject);
 
 				}

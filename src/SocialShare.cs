@@ -30,7 +30,7 @@ public class SocialShare : MonoBehaviour
 
 		// A fixed name in the temporary cache, so each share overwrites the previous file.
 		string filePath = Path.Combine(Application.temporaryCachePath, "shared img.png");
-		File.WriteAllBytes(filePath, gameIcon.EncodeToPNG());
+		File.WriteAllBytes(filePath, ss.EncodeToPNG());
 
 		// To avoid memory leaks
 		Destroy(ss);

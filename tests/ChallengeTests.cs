@@ -145,14 +145,14 @@ public class ChallengeTests : GameTest
     public void SurvivalIsLostOnDeathAndWonWhenTheTimerRunsOut()
     {
         Start(4);
-        Assert.Equal(99, SM.BodyParts.Count);
+        Assert.Equal(100, SM.BodyParts.Count);
         Cut(3); // a short snake runs into the big blocks
         Steer(Biggest, () => Lost, 10);
         Assert.True(GC.Timer > 30);
         AssertFailedAndContinue(4);
 
         Start(4);
-        Assert.Equal(99, SM.BodyParts.Count);
+        Assert.Equal(100, SM.BodyParts.Count);
         Steer(Weakest, null, 1);
         Assert.Contains("panel_ChallengeGamePanel/challengeTxt: 00:43", Play("show"));
         GC.Timer = 1.5f; // the last seconds of the 45
@@ -164,7 +164,7 @@ public class ChallengeTests : GameTest
     public void DieInTimeIsLostBySurvivingAndWonByDying()
     {
         Start(5);
-        Assert.Equal(99, SM.BodyParts.Count);
+        Assert.Equal(100, SM.BodyParts.Count);
         Steer(Weakest, null, 1);
         GC.Timer = 1.5f; // the last seconds of the 25
         Steer(Weakest, () => Lost, 1);
@@ -188,7 +188,7 @@ public class ChallengeTests : GameTest
         GameController.SCORE = 740; // as if most of the 750 were scored
         Steer(Biggest, () => GameController.SCORE > 740, 5);
         Assert.Equal(740 + row.Max(), GameController.SCORE); // the hit block breaks at once, all its number scored
-        Assert.Equal(98, SM.BodyParts.Count);
+        Assert.Equal(99, SM.BodyParts.Count);
         Assert.True(Won && GC.Timer > 25);
         AssertCompleted(7);
 

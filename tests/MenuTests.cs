@@ -178,13 +178,13 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void ShareWritesThePngAndPrintsTheShare()
+    public void ShareWritesTheScreenshotAndPrintsTheShare()
     {
         Play("tap GameController.OnSettings", "wait 0.6", "tap Setting.OnShare");
         string file = Path.Combine(DataDir, "cache", "shared img.png");
         var png = new Texture2D(2, 2);
         Assert.True(png.LoadImage(File.ReadAllBytes(file)));
-        Assert.Equal(SocialShare.Inst.gameIcon.width, png.width);
+        Assert.Equal((Screen.width, Screen.height), (png.width, png.height));
         Assert.Contains($"[Share] files: {file} | subject: Subject goes here | text: Hello world!", Printed);
     }
 

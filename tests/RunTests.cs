@@ -76,6 +76,16 @@ public class RunTests : GameTest
         return food;
     }
 
+    /// <summary>A pick-up from the power spawner's prefabs (0 magnet, 1 speed) placed just ahead,
+    /// taken by the head.</summary>
+    void PickUp(int power)
+    {
+        var pickup = UnityEngine.Object.Instantiate(UnityEngine.Object.FindObjectOfType<PowerManager>().allPowerPrefab[power],
+            new Vector3(Head.position.x, Head.position.y + 1.5f, 0), Quaternion.identity);
+        Until(() => !pickup, 2);
+        Assert.False(pickup);
+    }
+
     /// <summary>Eats food placed just ahead until the snake has the given balls.</summary>
     void Grow(int balls)
     {
@@ -166,6 +176,19 @@ public class RunTests : GameTest
     }
 
     [Fact]
+    public void AMagnetPickedUpInPlayRunsTenSecondsAndThenStops()
+    {
+        StartRun();
+        PickUp(0);
+        Play("wait 8");
+        Assert.True(GC.isMagnet);
+        Play("wait 3");
+        Assert.False(GC.isMagnet);
+        Play("wait 2");
+        Assert.Equal(1f, GC.magnetFillBar.fillAmount);
+    }
+
+    [Fact]
     public void TheBombBreaksOnlyTheBlocksNearTheHead()
     {
         StartRun();
@@ -242,6 +265,11 @@ public class RunTests : GameTest
         Assert.False(rival);
         Assert.True(rival.isDeath);
         Assert.False(GC.SM.isDeath);
+
+        // A speed pick-up after the kill's five-second boost keeps the speed for its own time.
+        PickUp(1);
+        Play("wait 6");
+        Assert.Equal((5f, true), (GC.SM.speed, GC.is2xSpeed));
     }
 
     [Fact]
