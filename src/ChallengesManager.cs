@@ -250,7 +250,7 @@ public class ChallengesManager : MonoBehaviour
                     }
                 }
 
-                // Same 95-part top-up as challenge 4, so the snake starts at 4 + 95 parts.
+                // Same 96-part top-up as challenge 4, so the snake starts at 4 + 96 parts.
                 for (int i = 0; i < 96; i++)
                 {
                     SM.Invoke("AddBodyPart", 0.1f);
