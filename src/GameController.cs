@@ -199,7 +199,7 @@ public class GameController : MonoBehaviour
     DateTime currentDateupdate;
     int countdown = 4;
     float magnetFillValue = 1f;
-    float TwoXSeedtFillValue = 1f;
+    float twoXSpeedFillValue = 1f;
 
     private void OnEnable()
     {
@@ -1085,9 +1085,8 @@ public class GameController : MonoBehaviour
                 // The pickup spawns 12 units above the head's truncated y position. Example: head
                 // y 7.6 gives y 19. Each power-up has its own x position: magnet -2, speed -1,
                 // bomb 1, wall breaker 2.
-                float x = (int)SM.transform.GetChild(0).position.y + 2 + 10;
-                Vector3 _vec3 = new Vector3(-2, x, 0);
-                Instantiate(magnetPrefab, _vec3, Quaternion.identity, transform);
+                float spawnY = (int)SM.transform.GetChild(0).position.y + 2 + 10;
+                Instantiate(magnetPrefab, new Vector3(-2, spawnY, 0), Quaternion.identity, transform);
             }
 
             magnetAchieveAnimation.Play();
@@ -1143,7 +1142,7 @@ public class GameController : MonoBehaviour
     {
         StopCoroutine("TwoXSpeedCoroutine");
         is2xSpeed = true;
-        TwoXSeedtFillValue = 1f;
+        twoXSpeedFillValue = 1f;
         StartCoroutine("TwoXSpeedCoroutine");
         SM.On2XSpeed();
     }
@@ -1167,9 +1166,8 @@ public class GameController : MonoBehaviour
 
             if (SM.transform.childCount > 0)
             {
-                float x = (int)SM.transform.GetChild(0).position.y + 2 + 10;
-                Vector3 _vec3 = new Vector3(-1, x, 0);
-                Instantiate(twoxSpeedPrefab, _vec3, Quaternion.identity, transform);
+                float spawnY = (int)SM.transform.GetChild(0).position.y + 2 + 10;
+                Instantiate(twoxSpeedPrefab, new Vector3(-1, spawnY, 0), Quaternion.identity, transform);
                 PlayerPrefs.SetInt("PowerBall", PlayerPrefs.GetInt("PowerBall") - 1);
                 PowerBallText.text = PlayerPrefs.GetInt("PowerBall").ToString();
                 SoundManager.Inst.PowerBallAudio();
@@ -1193,12 +1191,12 @@ public class GameController : MonoBehaviour
     {
         while (true)
         {
-            TwoXSeedtFillValue -= 0.1f;
+            twoXSpeedFillValue -= 0.1f;
 
-            if (TwoXSeedtFillValue <= 0f)
+            if (twoXSpeedFillValue <= 0f)
             {
                 is2xSpeed = false;
-                TwoXSeedtFillValue = 1f;
+                twoXSpeedFillValue = 1f;
                 StopCoroutine("TwoXSpeedCoroutine");
                 SM.Off2xSpeed();
             }
@@ -1231,9 +1229,8 @@ public class GameController : MonoBehaviour
 
             if (SM.transform.childCount > 0)
             {
-                float x = (int)SM.transform.GetChild(0).position.y + 2 + 10;
-                Vector3 _vec3 = new Vector3(1, x, 0);
-                Instantiate(BumbPrefab, _vec3, Quaternion.identity, transform);
+                float spawnY = (int)SM.transform.GetChild(0).position.y + 2 + 10;
+                Instantiate(BumbPrefab, new Vector3(1, spawnY, 0), Quaternion.identity, transform);
             }
 
             BumbAchieveAnimation.Play();
@@ -1290,9 +1287,8 @@ public class GameController : MonoBehaviour
 
             if (SM.transform.childCount > 0)
             {
-                float x = (int)SM.transform.GetChild(0).position.y + 2 + 10;
-                Vector3 _vec3 = new Vector3(2, x, 0);
-                Instantiate(wallBrekerPrefab, _vec3, Quaternion.identity, transform);
+                float spawnY = (int)SM.transform.GetChild(0).position.y + 2 + 10;
+                Instantiate(wallBrekerPrefab, new Vector3(2, spawnY, 0), Quaternion.identity, transform);
             }
             wallBrekerAchieveAnimation.Play();
             PlayerPrefs.SetInt("WallBreker", PlayerPrefs.GetInt("WallBreker") - 1);
@@ -1311,9 +1307,8 @@ public class GameController : MonoBehaviour
         yield return null;
         if (SM.transform.childCount > 0)
         {
-            float x = (int)SM.transform.GetChild(0).position.y + 2 + 10;
-            Vector3 _vec3 = new Vector3(2, x, 0);
-            Instantiate(wallBrekerPrefab, _vec3, Quaternion.identity, transform);
+            float spawnY = (int)SM.transform.GetChild(0).position.y + 2 + 10;
+            Instantiate(wallBrekerPrefab, new Vector3(2, spawnY, 0), Quaternion.identity, transform);
         }
     }
 
@@ -2201,9 +2196,9 @@ public class GameController : MonoBehaviour
     {
         if (PlayerPrefs.GetString("TICK_TIME", string.Empty) != string.Empty)
         {
-            Int64 data1 = Convert.ToInt64(PlayerPrefs.GetString("TICK_TIME"));
+            Int64 savedBinary = Convert.ToInt64(PlayerPrefs.GetString("TICK_TIME"));
 
-            DateTime savedClock = DateTime.FromBinary(data1);
+            DateTime savedClock = DateTime.FromBinary(savedBinary);
             DateTime after4Hours = savedClock.AddHours(4);
             currentDateupdate = DateTime.Now;
             // This is negative while the four hours are still running. Example: saved at 10:00 and
