@@ -374,12 +374,11 @@ public class SnakeMovement : MonoBehaviour
 
     public void Move()
     {
-        float ts = speed;
         if (BodyParts.Count > 0)
         {
             // Only the head moves forward by itself, and every other part follows it in the loop
             // below. smoothDeltaTime evens out speed changes when frame times vary.
-            BodyParts[0].Translate(Vector2.up * ts * Time.smoothDeltaTime);
+            BodyParts[0].Translate(Vector2.up * speed * Time.smoothDeltaTime);
         }
 
         // This is the half-width of the visible area in world units for an orthographic camera
@@ -418,11 +417,11 @@ public class SnakeMovement : MonoBehaviour
                 {
                     mouseCurrentPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     // The force grows with the horizontal drag distance this frame, and its sign
-                    // follows the drag direction. Dragging right gives a negative Sign, so -_p
+                    // follows the drag direction. Dragging right gives a negative Sign, so -dragSign
                     // pushes right.
                     var touchDis = Mathf.Abs((mousePreviousPos.x) - (mouseCurrentPos.x));
-                    var _p = Mathf.Sign((mousePreviousPos.x) - (mouseCurrentPos.x));
-                    BodyParts[0].GetComponent<Rigidbody2D>().AddForce(Vector2.right * rotationSpeed * touchDis * -_p);
+                    var dragSign = Mathf.Sign((mousePreviousPos.x) - (mouseCurrentPos.x));
+                    BodyParts[0].GetComponent<Rigidbody2D>().AddForce(Vector2.right * rotationSpeed * touchDis * -dragSign);
                     // The reference point moves every frame, so each frame's force reflects only
                     // the new movement, not the total distance since the touch began.
                     mousePreviousPos = mouseCurrentPos;

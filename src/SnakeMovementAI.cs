@@ -285,11 +285,10 @@ public class SnakeMovementAI : MonoBehaviour
 
 	public void Move()
 	{
-		float speedVal = speed;
 		if (BodyParts.Count > 0)
 		{
 			// The head moves along its own up axis, so its rotation decides the direction.
-			BodyParts[0].Translate(Vector2.up * speedVal * Time.smoothDeltaTime);
+			BodyParts[0].Translate(Vector2.up * speed * Time.smoothDeltaTime);
 		}
 
 		float Borders = Camera.main.orthographicSize * Screen.width / Screen.height;
