@@ -206,8 +206,8 @@ public class BlocksManager : MonoBehaviour
     //Two times the game area size of PowerManager: the distance between two lanes
     float LaneWidth()
     {
-        float screenHeight = (Camera.main.orthographicSize * Screen.width) / Screen.height;
-        float gameAreaSize = screenHeight / 5;
+        float halfScreenWidth = (Camera.main.orthographicSize * Screen.width) / Screen.height;
+        float gameAreaSize = halfScreenWidth / 5;
         return gameAreaSize * 2;
     }
 

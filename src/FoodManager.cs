@@ -64,10 +64,10 @@ public class FoodManager : MonoBehaviour
         }
 
         //Get the half screen width in world units
-        float screenHeight = (Camera.main.orthographicSize * Screen.width) / Screen.height;
+        float halfScreenWidth = (Camera.main.orthographicSize * Screen.width) / Screen.height;
 
         //Calculate the game area size
-        float gameAreaSize = screenHeight / 5;
+        float gameAreaSize = halfScreenWidth / 5;
 
         //Random lane X, ahead of the head Y
         float positionX = Random.Range(-2, 3) * gameAreaSize * 2;

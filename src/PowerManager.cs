@@ -63,10 +63,10 @@ public class PowerManager : MonoBehaviour
     {
         #region Game Variables
         //Get the half screen width in world units
-        float screenHeight = (Camera.main.orthographicSize * Screen.width) / Screen.height;
+        float halfScreenWidth = (Camera.main.orthographicSize * Screen.width) / Screen.height;
 
         //Calculate the game area size
-        float gameAreaSize = screenHeight / 5;
+        float gameAreaSize = halfScreenWidth / 5;
         #endregion
 
         #region Random position

@@ -272,10 +272,6 @@ public class SnakeMovementAI : MonoBehaviour
 	public void AIDirection()
 	{
 		// orthographicSize times the aspect ratio is half the visible width in world units.
-		float height = Camera.main.orthographicSize * Screen.width / Screen.height;
-		float fOnePart = height / 5;
-		float fthreePart = fOnePart * 2;
-
 		float width = Camera.main.orthographicSize * Screen.width / Screen.height;
 		// Keeps the target 1 unit inside the edge. With size 5 at 1080x1920, that is 5 * 0.5625 -
 		// 1 = 1.8125.
@@ -363,13 +359,13 @@ public class SnakeMovementAI : MonoBehaviour
 		// the player's truncated y.
 		if (firstPart == true)
 		{
-			float height = Camera.main.orthographicSize * Screen.width / Screen.height;
-			float fOnePart = height / 5;
-			float fthreePart = fOnePart * 2;
+			float halfScreenWidth = Camera.main.orthographicSize * Screen.width / Screen.height;
+			float fOnePart = halfScreenWidth / 5;
+			float fTwoParts = fOnePart * 2;
 
 			float whereSnakeOnly = 0.0f;
 			whereSnakeOnly = (int)SM.transform.GetChild(0).position.y + 10;
-			Vector3 pos = new Vector3(fthreePart, whereSnakeOnly, 0);
+			Vector3 pos = new Vector3(fTwoParts, whereSnakeOnly, 0);
 			newPart = Instantiate(FacePrefab, pos, Quaternion.identity).transform;
 			newPart.GetComponent<SpriteRenderer>().sortingOrder = orderInLayer;
 			// Each later part gets a lower sorting order, so the head draws on top and segments
