@@ -5,7 +5,7 @@ public class CameraController : MonoBehaviour
 
     public Transform target;
     Vector3 initialCameraPos;
-    float cameraFloat;
+    float orthographicSize;
 
     private Vector3 _velocity = Vector3.zero;
     public float interpVelocity;
@@ -17,7 +17,7 @@ public class CameraController : MonoBehaviour
     void Start()
     {
         initialCameraPos = transform.position;
-        cameraFloat = Camera.main.orthographicSize;
+        orthographicSize = Camera.main.orthographicSize;
         targetPos = transform.position;
     }
 
@@ -36,7 +36,7 @@ public class CameraController : MonoBehaviour
 
             // Goal keeps the start x and puts the player halfway between view centre and top edge;
             // size 10, player y 20, start y 0 gives camera y 15.
-            Vector3 targetDirection = (initialCameraPos + new Vector3(0, target.position.y - cameraFloat / 2, 0) - posNoZ);
+            Vector3 targetDirection = (initialCameraPos + new Vector3(0, target.position.y - orthographicSize / 2, 0) - posNoZ);
 
             interpVelocity = targetDirection.magnitude * 5.0f;
 
