@@ -136,7 +136,7 @@ namespace UnityEngine
                 normal = d.magnitude > 1e-5f ? d.normalized : Vector2.up;
                 return true;
             }
-            if (ca is CircleCollider2D circle || cb is CircleCollider2D)
+            if (ca is CircleCollider2D || cb is CircleCollider2D)
             {
                 // Circle against box: nearest point of the box to the circle's centre.
                 bool aIsCircle = ca is CircleCollider2D;
